@@ -17,7 +17,7 @@ public class RewardedVideoController : MonoBehaviour
 
     public int videoRewardAmount = 300;
 
-    public LockItem currentLockItem;
+    public ShopListItem currentLockItem;
     public TimeBasedItem currentTimeBasedItem;
 
     public GameObject lockUI;
@@ -89,7 +89,7 @@ public class RewardedVideoController : MonoBehaviour
         lockUI.SetActive(false);
     }
 
-    public void SetLockItem(LockItem item)
+    public void SetLockItem(ShopListItem item)
     {
         currentLockItem = item;
 
