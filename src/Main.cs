@@ -3,7 +3,7 @@ using UnityEngine;
 public class Main : MonoBehaviour
 {
     public static Main Instance;
-    public int countAvailableWeapons = 4;
+    public int countAvailableWeapons = 0;
 
     [Header("Weapon")]
     public Weapon currentWeapon;

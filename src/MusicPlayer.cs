@@ -75,28 +75,28 @@ public class MusicPlayer : MonoBehaviour
         if (randomTrackID == lastTrackID)
         {
             randomTrackID = Random.Range(0, playlist.Length);
-            lastTrackID = randomTrackID;
         }
 
         if (!audioSource.isPlaying)
         {
             PlayNewTrack(randomTrackID);
+            lastTrackID = randomTrackID;
         }
     }
 
     void NormalPlay()
     {
-        // Advances every frame and wraps to 0 at playlist.Length. The value is used only when the
-        // source stops.
-        lastTrackID++;
-        if (lastTrackID == playlist.Length)
-        {
-            lastTrackID = 0;
-        }
-
+        // Plays the playlist in order from the first track; when a track ends, lastTrackID moves on
+        // and wraps to 0 at playlist.Length.
         if (!audioSource.isPlaying)
         {
             PlayNewTrack(lastTrackID);
+
+            lastTrackID++;
+            if (lastTrackID == playlist.Length)
+            {
+                lastTrackID = 0;
+            }
         }
     }
 
