@@ -141,6 +141,7 @@ public class Menu : MonoBehaviour {
 
     public void CloseGameMenu ()
     {
+        state = MenuState.Game;
         Time.timeScale = 1;
         gameMenu.SetActive(false);
         gameMenuButton.SetActive(true);
