@@ -44,6 +44,15 @@ static class Game
         return Start(false);
     }
 
+    // Starts the round, waits until an enemy has come, picks the weapon and fires.
+    public static void FireAtAnEnemy(Scene scene, string weapon)
+    {
+        foreach (string command in new[] { "play", "wait 8", weapon, "fire" })
+        {
+            scene.Do(command);
+        }
+    }
+
     public static string[] Sounds()
     {
         return Output.ToString().Split('\n').Where(l => l.StartsWith("sound: ")).Select(l => l.Substring(7)).ToArray();

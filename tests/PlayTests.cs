@@ -105,10 +105,7 @@ public class PlayTests
     public void ASpearKillsAnEnemyScoresAndIsUsedUp()
     {
         Scene s = Game.Start();
-        s.Do("play");
-        s.Do("wait 8");
-        s.Do("spear");
-        s.Do("fire");
+        Game.FireAtAnEnemy(s, "spear");
         Enemy enemy = Game.Enemies().First();
         s.Do("hit");
         Assert.True(enemy.isDead);
@@ -131,10 +128,7 @@ public class PlayTests
     {
         Scene s = Game.Start();
         s.listItems[3].Unlock();
-        s.Do("play");
-        s.Do("wait 8");
-        s.Do("laser");
-        s.Do("fire");
+        Game.FireAtAnEnemy(s, "laser");
         s.Do("hit");
         Assert.Equal(1, s.main.score);
         Bullet laser = Game.Bullets().Single();
@@ -149,10 +143,7 @@ public class PlayTests
     {
         Scene s = Game.Start();
         s.listItems[2].Unlock();
-        s.Do("play");
-        s.Do("wait 8");
-        s.Do("rocket");
-        s.Do("fire");
+        Game.FireAtAnEnemy(s, "rocket");
         Enemy marker = UnityEngine.Object.FindObjectsOfType<Enemy>().Single(e => e.CompareTag("Boom"));
         Assert.Equal(s.main.crosshair.position, marker.transform.position);
         Assert.Equal(100f, marker.transform.localScale.x);
@@ -174,10 +165,7 @@ public class PlayTests
     {
         Scene s = Game.Start();
         s.weapons[0].ammoCount = 1;
-        s.Do("play");
-        s.Do("wait 8");
-        s.Do("spear");
-        s.Do("fire");
+        Game.FireAtAnEnemy(s, "spear");
         s.Do("hit");
         s.Do("wait 2.9");
         Assert.False(s.main.endGameContainer.activeSelf);
