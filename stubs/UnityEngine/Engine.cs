@@ -75,12 +75,9 @@ namespace UnityEngine
         static void Kill(Object obj)
         {
             GameObject go = obj as GameObject;
-            if (go && go.transform.parent)
-            {
-                go.transform.up.children.Remove(go.transform);
-            }
             if (go)
             {
+                go.transform.up?.children.Remove(go.transform);
                 go.destroyed = true;
                 go.Refresh();
                 Forget(go);
