@@ -83,6 +83,7 @@ public class Scene
         soundButton.falseSpriteName = "sound_off";
         rateButton = Node("RateButton", menu.gameObject).AddComponent<OpenUrl>();
         rateButton.andoidURL = "http://127.0.0.1/rate";
+        rateButton.iosURL = "http://127.0.0.1/rate-ios";
 
         BuildShop();
         BuildGame(prefabs);

@@ -8,6 +8,8 @@ public static class Helper
     /// </summary>
     public static string SecondsToTime(float seconds)
     {
+        // Rounded to hundredths first, so 59.996 rolls over to "1:00.00".
+        seconds = Mathf.Round(seconds * 100) / 100;
         int i_seconds = (int)seconds % 60;
         int minutes = (int)seconds / 60;
         float f_seconds = seconds - (int)seconds;

@@ -39,6 +39,11 @@ public class MusicPlayer : MonoBehaviour
         audioSource = GetComponent<AudioSource>();
         // Moved to the scene root so it no longer follows its original parent.
         transform.parent = null;
+        // Kept across scene loads from here, as only root objects can be.
+        if (dontDestroy)
+        {
+            DontDestroyOnLoad(gameObject);
+        }
 
         // An empty playlist turns playback off for good, so Update never indexes into it.
         if (isEmpty())

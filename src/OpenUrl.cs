@@ -7,7 +7,7 @@ public class OpenUrl : MonoBehaviour {
 
     void OnClick()
     {
-        // Called by NGUI on click and opens andoidURL.
-        Application.OpenURL(andoidURL);
+        // Called by NGUI on click; opens iosURL on iOS and andoidURL elsewhere.
+        Application.OpenURL(Application.platform == RuntimePlatform.IPhonePlayer ? iosURL : andoidURL);
     }
 }

@@ -91,14 +91,22 @@ public class RewardedVideoController : MonoBehaviour
 
     public void SetLockItem(ShopListItem item)
     {
+        // Only the latest item stays subscribed; RewardDialogYes also removes it.
+        if(currentLockItem != null)
+        {
+            AdMob.OnRewardedVideoShown -= currentLockItem.Unlock;
+        }
         currentLockItem = item;
 
-        // Every call adds another subscription. It stays until RewardDialogYes removes it.
         AdMob.OnRewardedVideoShown += currentLockItem.Unlock;
     }
 
     public void SetTimeBasedItem(TimeBasedItem item)
     {
+        if(currentTimeBasedItem != null)
+        {
+            AdMob.OnRewardedVideoShown -= currentTimeBasedItem.OnVideoShown;
+        }
         currentTimeBasedItem = item;
 
         AdMob.OnRewardedVideoShown += currentTimeBasedItem.OnVideoShown;

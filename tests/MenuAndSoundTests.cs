@@ -62,6 +62,9 @@ public class MenuAndSoundTests
         Application.quitting += () => ended = true;
         s.Do("rate");
         Assert.Contains("open http://127.0.0.1/rate", Game.Output.ToString());
+        Application.platform = RuntimePlatform.IPhonePlayer;
+        s.Do("rate");
+        Assert.Contains("open http://127.0.0.1/rate-ios", Game.Output.ToString());
         s.shop.AddCurrency(7);
         s.Do("quit");
         Assert.True(ended);

@@ -117,16 +117,25 @@ public class ShopTests
         Assert.Contains("video shown", Game.Output.ToString());
         s.Do("watch");
         Assert.Equal(100, s.shop.currency);
+        // Opened twice before one video, it still pays once.
+        s.Do("coins");
+        s.Do("coins");
+        s.Do("watch");
+        Assert.Equal(200, s.shop.currency);
     }
 
     [Fact]
     public void AWatchedVideoUnlocksTheWeapon()
     {
         Scene s = Game.Start();
+        // A lock dialog opened and cancelled for another item doesn't unlock it.
+        s.Do("unlock2");
+        s.video.CloseLockDialog();
         s.Do("unlock3");
         Assert.True(s.video.lockDialogUI.activeSelf);
         s.Do("unlockyes");
         Assert.True(s.listItems[2].available);
+        Assert.False(s.listItems[1].available);
         Assert.Equal(1, PlayerPrefs.GetInt("shoplistitem_3"));
         Assert.Contains("success", Game.Sounds());
     }

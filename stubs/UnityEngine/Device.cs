@@ -82,9 +82,17 @@ namespace UnityEngine
         public static Vector3 acceleration;
     }
 
+    public enum RuntimePlatform
+    {
+        Android,
+        IPhonePlayer
+    }
+
     public static class Application
     {
         public static string loadedLevelName = "";
+        // The device the game runs on; the host's part sets it.
+        public static RuntimePlatform platform = RuntimePlatform.Android;
         public static event Action quitting;
 
         public static void Quit()

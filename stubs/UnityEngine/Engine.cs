@@ -60,6 +60,7 @@ namespace UnityEngine
             Time.Reset();
             AudioListener.volume = 1;
             Input.acceleration = Vector3.zero;
+            Application.platform = RuntimePlatform.Android;
         }
 
         static IEnumerable<Behaviour> Behaviours()

@@ -60,6 +60,11 @@ namespace UnityEngine
         {
             return value < min ? min : value > max ? max : value;
         }
+
+        public static float Round(float f)
+        {
+            return (float)System.Math.Round(f);
+        }
     }
 
     public static class Random
